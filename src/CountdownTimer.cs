@@ -18,7 +18,7 @@ public class CountdownTimer : MonoBehaviour {
 			if (sec > 0) {
 					sec -= Time.deltaTime;
 					// "f0" rounds, so the display can show 0:20 even after time starts running.
-					timerText.text = "0:" + sec.ToString("f0");	
+					timerText.text = "0:" + (sec > 0 ? sec : 0).ToString("f0");	
 			}	
 	}
 
