@@ -20,7 +20,6 @@ public class Jobs {
 	static string Run (string line) { return Player.Run(line); }
 	static GameObject Find (string name) { return GameObject.Find(name); }
 	static T Get<T> (string name) where T : Component { return (T)Find(name).GetComponent(typeof(T)); }
-	static string Picture (string name) { return Get<Renderer>(name).material.mainTexture.name; }
 	static int Count (string name) { return Engine.live.Count(go => go.active && go.name == name); }
 
 	[Fact]
@@ -31,15 +30,10 @@ public class Jobs {
 		Player.Start();
 		Run("load 0");
 		Assert.Single(output.ToString().Split("movie intro.mp4").Skip(1));
-		var music = Get<AudioSource>("MainMenu");
-		Run("wait 0.9");
-		Assert.False(music.isPlaying);
-		Run("wait 0.2");
-		Assert.True(music.isPlaying);
-		Run("tap 400 130");
-		Assert.True(SceneController.isAudioMute && music.mute);
-		Run("tap 400 130");
-		Assert.False(SceneController.isAudioMute || music.mute);
+		Assert.DoesNotContain("+sound", Run("wait 0.9"));
+		Assert.EndsWith("mute False menu | MainMenu+sound Loading", Run("wait 0.2"));
+		Assert.EndsWith("mute True menu | MainMenu Loading", Run("tap 400 130"));
+		Assert.EndsWith("mute False menu | MainMenu+sound Loading", Run("tap 400 130"));
 		Assert.Contains("levelSelect", Run("tap 400 180"));
 	}
 
@@ -47,33 +41,25 @@ public class Jobs {
 	public void J2_LevelSelect () {
 		var menu = Get<MainMenu>("MainMenu");
 		Run("tap 400 180");
-		Run("tap 400 240");
-		Run("wait 0.1");
-		Assert.Equal(0, Application.loadedLevel);
-		Assert.Null(menu.loading.texture);
+		Assert.DoesNotContain("loading", Run("tap 400 240"));
 		PlayerPrefs.SetInt("unlocklevel2", 1);
 		Input.touches = new[] { new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(-300, 0) } };
 		Input.mousePosition = new Vector3(400, 240, 0);
 		Input.mouseUp = true;
 		Run("wait 1.1");
 		Assert.Equal(300, menu.scrollPosition.x);
-		Assert.Null(menu.loading.texture);
-		Assert.True(menu.audio.isPlaying);
-		Assert.Contains("loading1", Run("tap 100 240"));
-		Assert.False(menu.audio.isPlaying);
-		Run("wait 0.1");
-		Assert.Equal(2, Application.loadedLevel);
+		Assert.EndsWith("MainMenu+sound Loading", Run("wait 0.1"));
+		Assert.Contains("MainMenu Loading=loading1", Run("tap 100 240"));
+		Assert.Contains("scene 2", Run("wait 0.1"));
 	}
 
 	[Fact]
 	public void J3_EscapeInMenu () {
 		Run("tap 400 180");
-		Assert.Contains("scene 0 score 0 mute False menu", Run("esc"));
-		Run("wait 0.1");
-		Assert.Equal(0, Application.loadedLevel);
+		Assert.Contains("menu", Run("esc"));
+		Assert.Contains("scene 0", Run("wait 0.1"));
 		Run("esc");
-		Run("wait 0.1");
-		Assert.Equal(8, Application.loadedLevel);
+		Assert.Contains("scene 8", Run("wait 0.1"));
 	}
 
 	[Fact]
@@ -103,47 +89,32 @@ public class Jobs {
 	public void J5_FullVersionNotice () {
 		Run("load 7");
 		Assert.Contains("Loading=loadingFull", Run("tap 10 10"));
-		Run("wait 0.1");
-		Assert.Equal(0, Application.loadedLevel);
+		Assert.Contains("scene 0", Run("wait 0.1"));
 	}
 
 	[Fact]
 	public void J6_LevelButtons () {
 		Run("load 3");
 		var gun = Find("Gun");
-		Run("tap 660 440");
-		Assert.Equal(3, Application.loadedLevel);
+		Assert.Contains("scene 3", Run("tap 660 440"));
 		Assert.NotSame(gun, Find("Gun"));
-		Assert.Contains("mute True", Run("tap 740 440"));
-		Assert.Equal("soundButton1", Get<GUITexture>("SoundButton").texture.name);
-		Run("tap 740 440");
-		Assert.Equal("soundButton0", Get<GUITexture>("SoundButton").texture.name);
+		Assert.Matches("mute True .*SoundButton=soundButton1", Run("tap 740 440"));
+		Assert.Matches("mute False .*SoundButton=soundButton0", Run("tap 740 440"));
 	}
 
 	[Fact]
 	public void J7_Gun () {
 		Run("load 1");
-		var gun = Get<Gun>("Gun");
 		Input.mousePosition = new Vector3(200, 300, 0);
 		Input.mouseDown = Input.mouseHeld = true;
-		Engine.Frame();
-		Assert.Equal(250, gun.transform.position.x);
-		Assert.Equal("muzzle", Picture("Gun"));
-		Assert.False(gun.audio.isPlaying);
+		Assert.Contains("Gun@250,60=muzzle ", Run("wait 0.03"));
 		Input.mouseUp = true;
-		Engine.Frame();
-		Assert.Equal("gun", Picture("Gun"));
-		Assert.True(gun.audio.isPlaying);
-		gun.audio.Stop();
-		Run("tap 720 450");
-		Assert.Equal(250, gun.transform.position.x);
-		Assert.False(gun.audio.isPlaying);
+		Assert.Contains("Gun@250,60=gun+sound", Run("wait 0.03"));
+		Get<AudioSource>("Gun").Stop();
+		Assert.Contains("Gun@250,60=gun ", Run("tap 720 450"));
 		Application.isEditor = false;
 		Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(500, 200) } };
-		Engine.Frame();
-		Assert.Equal(550, gun.transform.position.x);
-		Assert.True(gun.audio.isPlaying);
-		Assert.Equal("muzzle", Picture("Gun"));
+		Assert.Contains("Gun@550,60=muzzle+sound", Run("wait 0.03"));
 	}
 
 	static GameObject Boss (int level, int kills, int index) {
@@ -161,12 +132,9 @@ public class Jobs {
 			var p = ghost.transform.position;
 			Run("tap " + p.x + " " + p.y);
 		}
-		Assert.Equal("50", Get<GUIText>("Score").text);
-		Assert.True(Get<AudioSource>("Boss0").isPlaying);
 		Assert.Equal((1, 1), (Count("BloodSmall"), Count("BloodLarge")));
 		Assert.True(Get<SceneController>("SceneController").levelCompleted);
-		Run("wait 1");
-		Assert.Equal("dead3", Picture("Boss0"));
+		Assert.Matches("score 50 .*Score=50 .*Boss0@[0-9.,]+=dead3\\+sound", Run("wait 1"));
 		ghost = Boss(2, 50, 0);
 		ghost.transform.position = new Vector3(-1, 100, 8);
 		Run("wait 0.1");
@@ -177,28 +145,20 @@ public class Jobs {
 	public void J9_BloodSpatter () {
 		Run("load 2");
 		var prefab = ((BlackGhostAnimation)Get<BossSpawn>("BossSpawn").boss[0].GetComponent(typeof(BlackGhostAnimation))).bloodSpatterLarge;
-		var blood = (Transform)UnityEngine.Object.Instantiate(prefab, new Vector3(0.5f, 0.5f, 0), prefab.rotation);
-		Run("wait 0.1");
-		Assert.Equal(0.97f, ((GUITexture)blood.GetComponent(typeof(GUITexture))).color.a, 3);
-		Assert.True(blood.audio.isPlaying);
-		Run("wait 4.8");
-		Assert.Contains(blood.gameObject, Engine.live);
-		Run("wait 0.3");
-		Assert.DoesNotContain(blood.gameObject, Engine.live);
+		UnityEngine.Object.Instantiate(prefab, new Vector3(0.5f, 0.5f, 0), prefab.rotation);
+		Assert.Contains("BloodLarge@0.5,0.5=BloodLarge~0.97+sound", Run("wait 0.1"));
+		Assert.Contains("BloodLarge@", Run("wait 4.8"));
+		Assert.DoesNotContain("BloodLarge@", Run("wait 0.3"));
 	}
 
 	[Fact]
 	public void J10_Bats () {
 		Run("load 1");
-		Run("wait 1.9");
-		Assert.Null(Find("Bat"));
-		Run("wait 2.2");
+		Assert.DoesNotContain("Bat@", Run("wait 1.9"));
+		Assert.Matches(@"Bat@0(\.[0-3]\d*)?,0\.[678]", Run("wait 2.2"));
 		var bat = Find("Bat").transform;
-		Assert.InRange(bat.position.y, 0.6f, 0.8f);
-		Assert.InRange(bat.position.x, 0, 0.4f);
 		var x = bat.position.x;
-		Assert.StartsWith("bat", ((GUITexture)bat.GetComponent(typeof(GUITexture))).texture.name);
-		Run("wait 1");
+		Assert.Matches(@"Bat@[\d.]+,0\.[678]\d*=bat", Run("wait 1"));
 		Assert.True(bat.position.x > x);
 		bat.position = new Vector3(0.995f, 0.7f, 1);
 		Run("wait 0.2");
@@ -238,13 +198,10 @@ public class Jobs {
 		Run("load 1");
 		SceneController.kumraCount = 3;
 		var kumra = Find("Kumra");
-		Run("wait 1");
-		Assert.Equal(400, kumra.transform.position.y);
+		Assert.Contains("Kumra@600,400=kumra", Run("wait 1"));
 		kumra.SendMessage("OnTriggerEnter", kumra.GetComponent(typeof(Collider)));
-		Run("wait 0.1");
-		Assert.True(kumra.transform.position.y > 400 && Get<Renderer>("Kumra").material.color.a < 1);
-		Run("wait 4");
-		Assert.Null(Find("Kumra"));
+		Assert.Contains("Kumra@600,402.1=kumra~0.97", Run("wait 0.1"));
+		Assert.DoesNotContain("Kumra", Run("wait 4"));
 		Assert.Equal(2, SceneController.kumraCount);
 	}
 
