@@ -21,6 +21,9 @@ public static class Player {
 	// Opens the main menu, as the player does when the game starts.
 	public static void Start () {
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		Screen.width = 800;
+		Screen.height = 480;
+		Time.deltaTime = 1f / 30;
 		Application.levelCount = 9;
 		Engine.buildScene = Build;
 		Application.LoadLevel(0);

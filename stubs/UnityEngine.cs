@@ -212,11 +212,11 @@ namespace UnityEngine {
 	public enum FullScreenMovieControlMode { CancelOnInput }
 
 	public static class Time {
-		public static float deltaTime = 1f / 30;
+		public static float deltaTime;
 	}
 
 	public static class Screen {
-		public static int width = 800, height = 480;
+		public static int width, height;
 	}
 
 	public static class Random {
