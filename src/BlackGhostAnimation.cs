@@ -77,7 +77,7 @@ public class BlackGhostAnimation : MonoBehaviour {
 	
 		void OnMouseDown () {
 				hitCount ++; //count hit times, need a total of 20 hit to kill/explode
-				if (hitCount >= 20) { //adding 50 score, display score, play audio, and start all animation
+				if (hitCount >= 20 && !explode) { //adding 50 score, display score, play audio, and start all animation
 						SceneController.score += 50;
 						scoreText.text = SceneController.score.ToString();
 						audio.mute = SceneController.isAudioMute;

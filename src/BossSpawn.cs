@@ -35,9 +35,9 @@ public class BossSpawn : MonoBehaviour {
 						if (SceneController.zombieCount >= 50) { 
 								zombieSpawn.SetActive (false);
 								curInd = 0;
-								// IncomingBoss runs every frame during the one-second wait,
-								// creating a banner each frame until the boss spawns.
-								IncomingBoss();
+								// The banner is created once, on the first frame of the one-second wait.
+								if (mint == 0)
+										IncomingBoss();
 								if (mint >= 1) {
 										Spawn();
 										level = 0;
@@ -49,7 +49,8 @@ public class BossSpawn : MonoBehaviour {
 						if (SceneController.zombieCount >= 90) {					
 								zombieSpawn.SetActive (false);
 								curInd = 1;
-								IncomingBoss();
+								if (mint == 0)
+										IncomingBoss();
 								if (mint >= 1) {
 										Spawn();
 										level = 0;
@@ -61,7 +62,8 @@ public class BossSpawn : MonoBehaviour {
 						if (SceneController.zombieCount >= 120) {
 								zombieSpawn.SetActive (false);
 								curInd = 2;
-								IncomingBoss();
+								if (mint == 0)
+										IncomingBoss();
 								if (mint >= 1) {
 										Spawn();
 										level = 0;

@@ -127,8 +127,8 @@ public class Jobs {
 	[Fact]
 	public void J8_GhostBoss () {
 		var ghost = Boss(2, 50, 0);
-		for (int i = 1; i <= 20; i++) {
-			Assert.Equal(0, SceneController.score);
+		for (int i = 1; i <= 21; i++) {
+			Assert.Equal(i > 20 ? 50 : 0, SceneController.score);
 			var p = ghost.transform.position;
 			Run("tap " + p.x + " " + p.y);
 		}
