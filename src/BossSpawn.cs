@@ -35,9 +35,7 @@ public class BossSpawn : MonoBehaviour {
 						if (SceneController.zombieCount >= 50) { 
 								zombieSpawn.SetActive (false);
 								curInd = 0;
-								// The banner is created once, on the first frame of the one-second wait.
-								if (mint == 0)
-										IncomingBoss();
+								IncomingBoss();
 								if (mint >= 1) {
 										Spawn();
 										level = 0;
@@ -49,8 +47,7 @@ public class BossSpawn : MonoBehaviour {
 						if (SceneController.zombieCount >= 90) {					
 								zombieSpawn.SetActive (false);
 								curInd = 1;
-								if (mint == 0)
-										IncomingBoss();
+								IncomingBoss();
 								if (mint >= 1) {
 										Spawn();
 										level = 0;
@@ -62,8 +59,7 @@ public class BossSpawn : MonoBehaviour {
 						if (SceneController.zombieCount >= 120) {
 								zombieSpawn.SetActive (false);
 								curInd = 2;
-								if (mint == 0)
-										IncomingBoss();
+								IncomingBoss();
 								if (mint >= 1) {
 										Spawn();
 										level = 0;
@@ -80,7 +76,9 @@ public class BossSpawn : MonoBehaviour {
 		}
 		
 		void IncomingBoss(){
-				Instantiate(incomingBoss, cam.ScreenToViewportPoint(new Vector3(scw/2,sch/2,0)), incomingBoss.rotation);
+				// The banner is created once, on the first frame of the one-second wait.
+				if (mint == 0)
+						Instantiate(incomingBoss, cam.ScreenToViewportPoint(new Vector3(scw/2,sch/2,0)), incomingBoss.rotation);
 		}
 
 }
