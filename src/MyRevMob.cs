@@ -8,11 +8,11 @@ using System.Collections.Generic;
 public class MyRevMob : MonoBehaviour {
 		public Camera cam;
 		Dictionary<string, string> APP_IDS = new Dictionary<string, string>();	
-		bool showAdd = false;
+		bool showAd = false;
 		RevMob revmob;
 		bool quitOnce = false;
-		private float addTimer;
-		private bool addBool;
+		private float adTimer;
+		private bool adTimerRunning;
 	
 		void OnGUI () {
 		}
@@ -20,8 +20,8 @@ public class MyRevMob : MonoBehaviour {
 		void Awake () {
 				APP_IDS["Android"] = "YOUR_REVMOB_ANDROID_APP_ID";
 				APP_IDS["IOS"] = "YOUR_REVMOB_IOS_APP_ID";
-				addTimer = 10;
-				addBool = false;
+				adTimer = 10;
+				adTimerRunning = false;
 
 		}
 
@@ -30,16 +30,16 @@ public class MyRevMob : MonoBehaviour {
 				// below.
 				revmob = RevMob.Start(APP_IDS, gameObject.name); //revmob ad	
 				revmob.ShowFullscreen();
-				addBool = true;
+				adTimerRunning = true;
 		}	
 		
 		void Update () {
-				// The countdown runs only while addBool is set; AdDisplayed stops it so the shown
-				// advert is not cut off.
-				if (addBool && addTimer > 0)
-						addTimer -= Time.deltaTime;
-				if (addTimer <= 0){
-						addBool = false;
+				// The countdown runs only while adTimerRunning is set; AdDisplayed stops it so the
+				// shown advert is not cut off.
+				if (adTimerRunning && adTimer > 0)
+						adTimer -= Time.deltaTime;
+				if (adTimer <= 0){
+						adTimerRunning = false;
 						Application.Quit();
 				}
 						
@@ -48,13 +48,13 @@ public class MyRevMob : MonoBehaviour {
 		}
 		
 		public void AdDidFail (object adUnitType) { //revmob ad not successful, then close game
-				addBool = false;
+				adTimerRunning = false;
 				Debug.Log("Ad did not received");
 				Application.Quit();
 		}
 	
 		public void AdDisplayed (object adUnitType) { //revmob ad displayed
-				addBool = false;
+				adTimerRunning = false;
 				Debug.Log("Ad displayed");
 		}
 	
