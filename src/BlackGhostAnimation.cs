@@ -33,7 +33,7 @@ public class BlackGhostAnimation : MonoBehaviour {
 				scoreText = (GUIText)GameObject.Find("Score").GetComponent(typeof(GUIText));
 				// Endpoint is the world position of the screen's top-left at depth 8; only its x
 				// is used as the exit line.
-				endpoint = cam.ScreenToWorldPoint(new Vector3 (0,sch*1,8));
+				endpoint = cam.ScreenToWorldPoint(new Vector3 (0,sch,8));
 				sceneController = GameObject.Find("SceneController");
 				explode = false;
 		}
@@ -82,10 +82,9 @@ public class BlackGhostAnimation : MonoBehaviour {
 						scoreText.text = SceneController.score.ToString();
 						audio.mute = SceneController.isAudioMute;
 						audio.Play();
-						var x = transform.position;
 						// The blood prefabs are GUITextures, so positions are converted to
 						// viewport coordinates.
-						Instantiate(bloodSpatterSmall, cam.WorldToViewportPoint(x), bloodSpatterSmall.rotation); //blood and gore textures
+						Instantiate(bloodSpatterSmall, cam.WorldToViewportPoint(transform.position), bloodSpatterSmall.rotation); //blood and gore textures
 						Instantiate(bloodSpatterLarge, cam.ScreenToViewportPoint(new Vector3(scw/1.5f,sch/2,0)), bloodSpatterLarge.rotation);
 						mint = 0;
 						explode = true;

@@ -71,7 +71,7 @@ public class BossSpawn : MonoBehaviour {
 	
 		void Spawn(){
 				// Boss appears at the right screen edge, low on screen, at depth 8.
-				spawnPoint = cam.ScreenToWorldPoint(new Vector3(scw*1,Random.Range(sch/5,sch/4.5f),8));
+				spawnPoint = cam.ScreenToWorldPoint(new Vector3(scw,Random.Range(sch/5,sch/4.5f),8));
 				Instantiate(boss[curInd], spawnPoint, boss[curInd].rotation);
 		}
 		

@@ -178,12 +178,12 @@ public class MainMenu : MonoBehaviour {
 								// Star images are picked by saved star count per level, starting
 								// at 0 for none; labels for levels 5 and 6 are placed past the
 								// screen width.
-								GUI.Label(new Rect(scw/300, sch/2,scw/4,sch/4), stars[0+PlayerPrefs.GetInt("level1stars")]);
-								GUI.Label(new Rect(scw/3.4f, sch/2,scw/4,sch/4), stars[0+PlayerPrefs.GetInt("level2stars")]);
-								GUI.Label(new Rect(scw/1.74f, sch/2,scw/4,sch/4), stars[0+PlayerPrefs.GetInt("level3stars")]);
-								GUI.Label(new Rect(scw/1.155f, sch/2,scw/4,sch/4), stars[0+PlayerPrefs.GetInt("level4stars")]);
-								GUI.Label(new Rect(scw*1.15f, sch/2,scw/4,sch/4), stars[0+PlayerPrefs.GetInt("level5stars")]);
-								GUI.Label(new Rect(scw*1.435f, sch/2,scw/4,sch/4), stars[0+PlayerPrefs.GetInt("level6stars")]);
+								GUI.Label(new Rect(scw/300, sch/2,scw/4,sch/4), stars[PlayerPrefs.GetInt("level1stars")]);
+								GUI.Label(new Rect(scw/3.4f, sch/2,scw/4,sch/4), stars[PlayerPrefs.GetInt("level2stars")]);
+								GUI.Label(new Rect(scw/1.74f, sch/2,scw/4,sch/4), stars[PlayerPrefs.GetInt("level3stars")]);
+								GUI.Label(new Rect(scw/1.155f, sch/2,scw/4,sch/4), stars[PlayerPrefs.GetInt("level4stars")]);
+								GUI.Label(new Rect(scw*1.15f, sch/2,scw/4,sch/4), stars[PlayerPrefs.GetInt("level5stars")]);
+								GUI.Label(new Rect(scw*1.435f, sch/2,scw/4,sch/4), stars[PlayerPrefs.GetInt("level6stars")]);
 								GUILayout.EndHorizontal();
 								GUILayout.EndScrollView();
 								GUILayout.EndArea();																				
