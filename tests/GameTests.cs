@@ -6,10 +6,10 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of the game, typed as a user would, through the example's scenes and the engine's frame.
-public class Jobs {
+// One test for each thing the game does, typed as a user would, through the example's scenes and the engine's frame.
+public class GameTests {
 
-	public Jobs () {
+	public GameTests () {
 		PlayerPrefs.DeleteAll();
 		SceneController.isAudioMute = false;
 		Application.isEditor = true;
@@ -23,7 +23,7 @@ public class Jobs {
 	static int Count (string name) { return Engine.live.Count(go => go.active && go.name == name); }
 
 	[Fact]
-	public void J1_MainMenu () {
+	public void MainMenuIntroMusicAndSound () {
 		var output = new StringWriter();
 		Console.SetOut(output);
 		MainMenu.showVdo = true;
@@ -38,7 +38,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J2_LevelSelect () {
+	public void LevelSelectLoadsUnlockedLevels () {
 		var menu = Get<MainMenu>("MainMenu");
 		Run("tap 400 180");
 		Assert.DoesNotContain("loading", Run("tap 400 240"));
@@ -54,7 +54,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J3_EscapeInMenu () {
+	public void EscapeInMenu () {
 		Run("tap 400 180");
 		Assert.Contains("menu", Run("esc"));
 		Assert.Contains("scene 0", Run("wait 0.1"));
@@ -63,7 +63,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J4_ClosingAdvert () {
+	public void ClosingAdvertQuits () {
 		Run("load 8");
 		Run("wait 9.9");
 		Assert.False(Engine.quit);
@@ -86,14 +86,14 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J5_FullVersionNotice () {
+	public void FullVersionNoticeLoadsMenu () {
 		Run("load 7");
 		Assert.Contains("Loading=loadingFull", Run("tap 10 10"));
 		Assert.Contains("scene 0", Run("wait 0.1"));
 	}
 
 	[Fact]
-	public void J6_LevelButtons () {
+	public void LevelButtonsRestartAndMute () {
 		Run("load 3");
 		var gun = Find("Gun");
 		Assert.Contains("scene 3", Run("tap 660 440"));
@@ -103,7 +103,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J7_Gun () {
+	public void GunShootsAtTap () {
 		Run("load 1");
 		Input.mousePosition = new Vector3(200, 300, 0);
 		Input.mouseDown = Input.mouseHeld = true;
@@ -125,7 +125,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J8_GhostBoss () {
+	public void GhostBossDiesAfterTwentyTaps () {
 		var ghost = Boss(2, 50, 0);
 		for (int i = 1; i <= 21; i++) {
 			Assert.Equal(i > 20 ? 50 : 0, SceneController.score);
@@ -142,7 +142,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J9_BloodSpatter () {
+	public void BloodSpatterFadesAndGoes () {
 		Run("load 2");
 		var prefab = ((BlackGhostAnimation)Get<BossSpawn>("BossSpawn").boss[0].GetComponent(typeof(BlackGhostAnimation))).bloodSpatterLarge;
 		UnityEngine.Object.Instantiate(prefab, new Vector3(0.5f, 0.5f, 0), prefab.rotation);
@@ -152,7 +152,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J10_Bats () {
+	public void BatsFlyRight () {
 		Run("load 1");
 		Assert.DoesNotContain("Bat@", Run("wait 1.9"));
 		Assert.Matches(@"Bat@0(\.[0-3]\d*)?,0\.[678]", Run("wait 2.2"));
@@ -166,7 +166,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J11_BossSpawn () {
+	public void BossSpawnsOnceAfterKills () {
 		foreach (var (level, kills, index) in new[] { (2, 50, 0), (4, 90, 1), (6, 120, 2) }) {
 			Boss(level, kills - 1, index);
 			Assert.NotNull(Find("ZombieSpawner"));
@@ -186,7 +186,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J12_Countdown () {
+	public void CountdownStopsAtZero () {
 		Assert.Contains("Timer=0:20", Run("load 1"));
 		Assert.Contains("Timer=0:15", Run("wait 5"));
 		Run("wait 16");
@@ -194,7 +194,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J13_Kumra () {
+	public void KumraRisesAndFades () {
 		Run("load 1");
 		SceneController.kumraCount = 3;
 		var kumra = Find("Kumra");
@@ -206,7 +206,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J14_WipeSaves () {
+	public void WipeSaves () {
 		PlayerPrefs.SetInt("unlocklevel2", 1);
 		new GameObject("Wipe").AddComponent(typeof(DeletePlayerPref));
 		Engine.Frame();
@@ -214,7 +214,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void J15_LevelState () {
+	public void LevelStateClearsAndUnlocks () {
 		SceneController.score = 70;
 		SceneController.zombieCount = 40;
 		Run("load 3");
